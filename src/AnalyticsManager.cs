@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using UnityEngine.Analytics;
+
+public class AnalyticsManager
+{
+	private const string scoreKey = "score_number";
+
+	private const string timeKey = "time";
+
+	/// <summary>
+	/// A single dictionary is shared by both gameover events. Each call overwrites both keys before
+	/// sending.
+	/// </summary>
+	private static Dictionary<string, object> gameOverDict;
+
+	public static void Log(string eventName)
+	{
+		if (!BuildConfig.DISABLE_ANALYTICS)
+		{
+			Analytics.CustomEvent(eventName);
+		}
+	}
+
+	public static void Log(string eventName, Dictionary<string, object> dict)
+	{
+		if (!BuildConfig.DISABLE_ANALYTICS)
+		{
+			Analytics.CustomEvent(eventName, dict);
+		}
+	}
+
+	/// <summary>
+	/// Unlike Log, this and both gameover methods call Analytics directly, so they send even when
+	/// DISABLE_ANALYTICS is set.
+	/// </summary>
+	public static void GameStarted(bool hexagonMode, bool timeMod)
+	{
+		Dictionary<string, object> dictionary = new Dictionary<string, object>();
+		string value = ((!hexagonMode) ? "square" : "hex");
+		string value2 = ((!timeMod) ? "off" : "on");
+		dictionary["grid"] = value;
+		dictionary["time"] = value2;
+		// A hex board in timed mode gives "hex-on".
+		dictionary["modeCombined"] = value + "-" + value2;
+		Analytics.CustomEvent("GameStart", dictionary);
+	}
+
+	public static void Gameover(int levelId, float time)
+	{
+		if (gameOverDict == null)
+		{
+			gameOverDict = new Dictionary<string, object>();
+			gameOverDict.Add("score_number", null);
+			gameOverDict.Add("time", null);
+		}
+		// The level is sent as a string, e.g. 7 becomes "level7".
+		gameOverDict["score_number"] = "level" + levelId;
+		gameOverDict["time"] = time;
+		Analytics.CustomEvent("Gameover", gameOverDict);
+	}
+
+	public static void HexGameover(int levelId, float time)
+	{
+		if (gameOverDict == null)
+		{
+			gameOverDict = new Dictionary<string, object>();
+			gameOverDict.Add("score_number", null);
+			gameOverDict.Add("time", null);
+		}
+		gameOverDict["score_number"] = "level" + levelId;
+		gameOverDict["time"] = time;
+		Analytics.CustomEvent("HexGameover", gameOverDict);
+	}
+
+	public static void FsShow()
+	{
+		Log("InterstitialShow");
+	}
+
+	public static void RewardStartShow()
+	{
+		Log("RewardedVideoStartShow");
+	}
+
+	public static void RewardComplete()
+	{
+		Log("RewardedVideoComplete");
+	}
+
+	internal static void NonSkipVideoEnabled()
+	{
+		Log("NonSkipVideoEnabled");
+	}
+
+	public static void NonSkipVideoShow()
+	{
+		Log("NonSkipVideoShow");
+	}
+}
