@@ -613,6 +613,59 @@ public class HexGameboard : MonoBehaviour {
     {
         yield return null;
         this.touchBlock = true;
+
+        // The merge emptied the group's cells but the tapped one; CheckGrivity then pulled each
+        // line along (0, 1, -1) down over them and FillEmptyGrids spawned the rest at its end.
+        CubeIndex direction = new CubeIndex(0, 1, -1);
+        CubeIndex back = new CubeIndex(0, -1, 1);
+        List<HexItem> lineStarts = new List<HexItem>();
+        for (int i = 0; i < this.lastMoveItems.Count; i++) {
+            CubeIndex start = this.lastMoveItems[i].cIndex;
+            while (this.hexGridCreator.IsInBound(start + back)) {
+                start += back;
+            }
+            if (this.lastMoveItems[i] != this.lastItem && !lineStarts.Contains(this.GetItem(start))) {
+                lineStarts.Add(this.GetItem(start));
+            }
+        }
+
+        for (int i = 0; i < lineStarts.Count; i++) {
+            List<HexItem> line = new List<HexItem>();
+            for (CubeIndex index = lineStarts[i].cIndex; this.hexGridCreator.IsInBound(index); index += direction) {
+                line.Add(this.GetItem(index));
+            }
+            List<HexItem> holes = line.FindAll(item => item != this.lastItem && this.lastMoveItems.Contains(item));
+
+            // The fallen blocks keep their order; the spawned ones at the end go back to the pool.
+            List<Hexagon> fallen = new List<Hexagon>();
+            for (int l = 0; l < line.Count; l++) {
+                if (l < line.Count - holes.Count) {
+                    fallen.Add(line[l].block);
+                    line[l].block = null;
+                } else {
+                    line[l].DestroySquare();
+                }
+            }
+            for (int l = 0; l < line.Count; l++) {
+                if (!holes.Contains(line[l])) {
+                    line[l].ReceiveBlock(fallen[0]);
+                    fallen.RemoveAt(0);
+                }
+            }
+        }
+
+        for (int i = 0; i < this.grid.Count; i++) {
+            if (this.grid[i].NeedGravityApply) {
+                this.grid[i].GravityApply();
+            }
+        }
+
+        int number = this.lastPoints[this.lastItem.index];
+        this.lastItem.RevertConnectedItems(this.lastMoveItems, number);
+        this.lastItem.block.Init(number);
+
+        yield return new WaitForSeconds(BoardConfig.gravityDrop);
+        ConnectColors();
         this.touchBlock = false;
     }
 

@@ -51,6 +51,7 @@ public class HexGrid : MonoBehaviour {
     {
         int xMax = -this.radius;
         int xMix = 0;
+        this.index = 0;
 
         for (int i = this.radius; i >= -this.radius; i--)
         {
@@ -104,7 +105,7 @@ public class HexGrid : MonoBehaviour {
 
     private void SpawnObject(Vector2 position, CubeIndex cIndex)
     {
-        // index is never reset, so a second Create call on this object runs past the array.
+        // index is reset by CreateGrid, so every Create call fills the array from the start.
         this.unsortedGrid[index].GetComponent<RectTransform>().anchoredPosition = position;
         this.unsortedGrid[index].cIndex = cIndex;
         this.unsortedGrid[index].name = "[" + cIndex.i +","+cIndex.j+","+cIndex.k+"]";
