@@ -311,14 +311,14 @@ namespace UnityEngine
             return copy;
         }
 
-        // Unity copies serialized fields: public or [SerializeField], not [NonSerialized], no delegates.
+        // Unity copies serialized fields: public or [SerializeField], no delegates.
         private static void CopyFields(Object source, Object target, Dictionary<Object, Object> map)
         {
             for (Type t = source.GetType(); t != typeof(Object); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(target, Remap(f.GetValue(source), map));
                 }

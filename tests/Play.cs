@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The example host in a data folder of the test's own, as a fresh start of the program: what it
+/// prints is captured.
+/// </summary>
+public sealed class Play : IDisposable
+{
+    public readonly string DataPath = Path.Combine(Path.GetTempPath(), "maketen-" + Guid.NewGuid().ToString("N"));
+    private readonly StringWriter output = new StringWriter();
+    private readonly TextWriter console = Console.Out;
+    public Host Host;
+
+    public Play(params string[] commands)
+    {
+        Console.SetOut(output);
+        Restart();
+        Run(commands);
+    }
+
+    /// <summary>Starts the program again on the same data, with the game's statics as a new process has them.</summary>
+    public void Restart()
+    {
+        GameMod.HexagonMode = false;
+        GameMod.IsTimeAttack = false;
+        typeof(GameMod).GetField("pulse", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+        typeof(GeneralSettings).GetField("adsDisabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, -1);
+        UnityEngine.Random.InitState(7);
+        Host = new Host(DataPath);
+    }
+
+    /// <summary>Runs the typed commands and returns what they printed.</summary>
+    public string Run(params string[] commands)
+    {
+        int start = output.GetStringBuilder().Length;
+        foreach (string command in commands)
+        {
+            Host.Run(command);
+        }
+        return output.ToString().Substring(start);
+    }
+
+    public string Show()
+    {
+        return Run("show");
+    }
+
+    public static T Find<T>() where T : UnityEngine.Object
+    {
+        UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(typeof(T));
+        return found.Length == 0 ? null : (T)found[0];
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        if (Directory.Exists(DataPath))
+        {
+            Directory.Delete(DataPath, true);
+        }
+    }
+}
