@@ -82,6 +82,12 @@ public class Host
         }
         ParameterInfo[] parameters = method.GetParameters();
         object[] values = parameters.Length == 0 ? null : new[] { Convert.ChangeType(arg, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
+        // A toggle takes its new state before it calls its listener.
+        Toggle toggle = Object.FindObjectsOfType(typeof(Toggle)).Cast<Toggle>().FirstOrDefault(t => t.name == handler);
+        if (toggle != null && values != null && values[0] is bool isOn)
+        {
+            toggle.isOn = isOn;
+        }
         method.Invoke(target, values);
     }
 
