@@ -31,6 +31,7 @@ public sealed class Play : IDisposable
         GameMod.IsTimeAttack = false;
         typeof(GameMod).GetField("pulse", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
         typeof(GeneralSettings).GetField("adsDisabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, -1);
+        typeof(InAppPurchases).GetField("m_StoreController", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         UnityEngine.Random.InitState(7);
         Host = new Host(DataPath);
     }
@@ -38,17 +39,41 @@ public sealed class Play : IDisposable
     /// <summary>Runs the typed commands and returns what they printed.</summary>
     public string Run(params string[] commands)
     {
+        return Call(() => System.Array.ForEach(commands, Host.Run));
+    }
+
+    /// <summary>Calls into the game and returns what that printed.</summary>
+    public string Call(Action action)
+    {
         int start = output.GetStringBuilder().Length;
-        foreach (string command in commands)
-        {
-            Host.Run(command);
-        }
+        action();
         return output.ToString().Substring(start);
     }
 
     public string Show()
     {
         return Run("show");
+    }
+
+    /// <summary>From the menu into a hex game, as the player goes.</summary>
+    public static Play HexGame()
+    {
+        return new Play("wait 1", "press MenuScreen.OnLogoClick", "press MenuScreen.OnPlayClick", "wait 1");
+    }
+
+    public static HexItem[] Cells
+    {
+        get { return Find<HexGrid>().unsortedGrid; }
+    }
+
+    public static int[] Numbers()
+    {
+        return System.Array.ConvertAll(Cells, cell => cell.block == null ? -1 : cell.block.Number);
+    }
+
+    public static T Named<T>(string name) where T : UnityEngine.Object
+    {
+        return (T)System.Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(T)), found => found.name == name);
     }
 
     public static T Find<T>() where T : UnityEngine.Object
