@@ -32,6 +32,7 @@ namespace UnityEngine
         internal static void Reset(string dataPath)
         {
             persistentDataPath = dataPath;
+            Directory.CreateDirectory(dataPath);
             quitting = null;
         }
     }
@@ -69,7 +70,6 @@ namespace UnityEngine
 
         public static void Save()
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
             var lines = new List<string>();
             foreach (KeyValuePair<string, int> pair in Values) lines.Add(pair.Key + "=" + pair.Value);
             File.WriteAllLines(FilePath, lines);
