@@ -31,6 +31,22 @@ public class Host
         {
             return;
         }
+        try
+        {
+            Command(words);
+        }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException)
+        {
+            Console.WriteLine("can't read '" + line + "': " + e.Message);
+        }
+        catch (TargetInvocationException e)
+        {
+            Debug.LogException(e.InnerException);
+        }
+    }
+
+    private void Command(string[] words)
+    {
         switch (words[0])
         {
             case "wait":
@@ -78,6 +94,13 @@ public class Host
         if (target == null || method == null)
         {
             Console.WriteLine("nothing to press: " + handler + " in scene " + Engine.sceneName);
+            return;
+        }
+        // A button or toggle that can't be clicked calls nothing.
+        Selectable[] controls = Object.FindObjectsOfType(typeof(Selectable)).Cast<Selectable>().Where(c => c.name == handler).ToArray();
+        if (controls.Length > 0 && !controls.Any(c => c.interactable && c.enabled))
+        {
+            Console.WriteLine(handler + " is not interactable");
             return;
         }
         ParameterInfo[] parameters = method.GetParameters();

@@ -113,6 +113,8 @@ public class MenuTests
             string locked = play.Show();
             Assert.Contains("Button MenuScreen.OnPlayTimedClick (not interactable)", locked);
             Assert.Contains("locked: best number 9", locked);
+            Assert.Contains("is not interactable", play.Run("press MenuScreen.OnPlayTimedClick", "wait 1"));
+            Assert.Contains("scene: menu", play.Show());
 
             SavePrefs(("highscoreNumber", 9));
             play.Restart();
