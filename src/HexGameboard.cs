@@ -620,11 +620,14 @@ public class HexGameboard : MonoBehaviour {
         CubeIndex back = new CubeIndex(0, -1, 1);
         List<HexItem> lineStarts = new List<HexItem>();
         for (int i = 0; i < this.lastMoveItems.Count; i++) {
+            if (this.lastMoveItems[i] == this.lastItem) {
+                continue;
+            }
             CubeIndex start = this.lastMoveItems[i].cIndex;
             while (this.hexGridCreator.IsInBound(start + back)) {
                 start += back;
             }
-            if (this.lastMoveItems[i] != this.lastItem && !lineStarts.Contains(this.GetItem(start))) {
+            if (!lineStarts.Contains(this.GetItem(start))) {
                 lineStarts.Add(this.GetItem(start));
             }
         }
@@ -646,10 +649,10 @@ public class HexGameboard : MonoBehaviour {
                     line[l].DestroySquare();
                 }
             }
+            int next = 0;
             for (int l = 0; l < line.Count; l++) {
                 if (!holes.Contains(line[l])) {
-                    line[l].ReceiveBlock(fallen[0]);
-                    fallen.RemoveAt(0);
+                    line[l].ReceiveBlock(fallen[next++]);
                 }
             }
         }

@@ -85,7 +85,9 @@ public class BoardTests
         using (var play = Play.HexGame())
         {
             int[] before = Play.Numbers();
-            play.Run("tap " + Tappable().index, "wait 1");
+            // The last member along its line: its own block falls into the group's holes.
+            HexItem tapped = Tappable().connected.OrderBy(cell => cell.cIndex.k).First();
+            play.Run("tap " + tapped.index, "wait 1");
             Assert.NotEqual(before, Play.Numbers());
 
             Assert.Contains("Sound: click", play.Run("press HexGameboard.OnRevertClick", "wait 1"));
