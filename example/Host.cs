@@ -107,9 +107,9 @@ public class Host
         object[] values = parameters.Length == 0 ? null : new[] { Convert.ChangeType(arg, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
         // A toggle takes its new state before it calls its listener.
         Toggle toggle = Object.FindObjectsOfType(typeof(Toggle)).Cast<Toggle>().FirstOrDefault(t => t.name == handler);
-        if (toggle != null && values != null && values[0] is bool isOn)
+        if (toggle != null)
         {
-            toggle.isOn = isOn;
+            toggle.isOn = values != null && values[0] is bool isOn ? isOn : !toggle.isOn;
         }
         method.Invoke(target, values);
     }

@@ -110,7 +110,7 @@ public class BoardTests
             HexItem above = Play.Find<HexGrid>().GetItem(first.cIndex + new CubeIndex(0, 1, -1));
             int[] before = Play.Numbers();
 
-            play.Run("press HexGameboard.OnRemoveSingleToggleClick true", "tap " + first.index, "wait 1");
+            play.Run("press HexGameboard.OnRemoveSingleToggleClick", "tap " + first.index, "wait 1");
             Assert.Equal(before[above.index], Play.Numbers()[first.index]);
             Assert.DoesNotContain(-1, Play.Numbers());
             Assert.DoesNotContain("Sound:", play.Run("press HexGameboard.OnRevertClick", "wait 1"));
@@ -125,7 +125,7 @@ public class BoardTests
             play.Run("tap " + Tappable().index, "wait 1");
             Score score = Play.Find<Score>();
             NoGroups();
-            string over = play.Run("press HexGameboard.OnRemoveSingleToggleClick true", "tap " + LineEnd().index, "wait 0.5", "show");
+            string over = play.Run("press HexGameboard.OnRemoveSingleToggleClick", "tap " + LineEnd().index, "wait 0.5", "show");
             Assert.Contains("Analytics: HexGameover score_number=level" + score.Number, over);
             Assert.Equal(score.Points, GeneralSettings.HexHighScorePoints);
             Assert.Equal(score.Number, GeneralSettings.HexHighScoreNumber);
@@ -150,7 +150,7 @@ public class BoardTests
         {
             play.Run("press MenuScreen.OnLogoClick", "press MenuScreen.OnPlayClick", "wait 1");
             NoGroups();
-            string over = play.Run("press HexGameboard.OnRemoveSingleToggleClick true", "tap " + LineEnd().index, "wait 0.5", "show");
+            string over = play.Run("press HexGameboard.OnRemoveSingleToggleClick", "tap " + LineEnd().index, "wait 0.5", "show");
             Assert.True(over.IndexOf("Analytics: InterstitialShow") < over.IndexOf("Appodeal: showing interstitial"));
             Assert.Contains("Advertisement", over);
             Assert.Contains("Advertisement", play.Run("key escape", "show"));
