@@ -42,12 +42,18 @@ public sealed class Play : IDisposable
         return Call(() => System.Array.ForEach(commands, Host.Run));
     }
 
+    // Console.Out is the synchronized writer around output; its lock keeps timer threads out.
+    public string Output
+    {
+        get { lock (Console.Out) { return output.ToString(); } }
+    }
+
     /// <summary>Calls into the game and returns what that printed.</summary>
     public string Call(Action action)
     {
-        int start = output.GetStringBuilder().Length;
+        int start = Output.Length;
         action();
-        return output.ToString().Substring(start);
+        return Output.Substring(start);
     }
 
     public string Show()

@@ -67,8 +67,11 @@ public class ToolsTests
             script.OnValueChange(10);
             Assert.Equal("10 = 0.50", script.text.text);
 
-            Assert.Contains("Some Log", play.Call(() => { TestTimer.Start(); Thread.Sleep(1300); }));
-            Assert.DoesNotContain("Some Log", play.Call(() => { TestTimer.Stop(); Thread.Sleep(1300); }));
+            TestTimer.Start();
+            Assert.True(SpinWait.SpinUntil(() => play.Output.Contains("Some Log"), 5000));
+            TestTimer.Stop();
+            Thread.Sleep(200);
+            Assert.DoesNotContain("Some Log", play.Call(() => Thread.Sleep(1300)));
         }
     }
 
