@@ -83,14 +83,15 @@ public static class Scenes
             .Set("logo", logo)
             .Set("scoreText", best);
 
-        MenuHelpPopup helpContent = Ui.Popup<ScaleFadePopup>("HelpPopup", canvas).scaleTransform.gameObject.AddComponent<MenuHelpPopup>();
+        ScaleFadePopup helpPopup = Ui.Popup<ScaleFadePopup>("HelpPopup", canvas);
+        MenuHelpPopup helpContent = helpPopup.scaleTransform.gameObject.AddComponent<MenuHelpPopup>();
         helpContent.blockExample = new[] { Ui.Label(helpContent.transform, "Tap a group of equal squares to merge them into one higher number.").gameObject };
         helpContent.hexExample = new[] { Ui.Label(helpContent.transform, "Tap a group of equal hexagons to merge them into one higher number. Make 10!").gameObject };
         Ui.Button(helpContent.transform, "MenuPopupManager.CloseActive");
         ScaleFadePopup adsRemoved = Ui.Popup<ScaleFadePopup>("AdsRemovedPopup", canvas, "Ads removed. Thank you!");
         Ui.Button(adsRemoved.scaleTransform, "MenuPopupManager.CloseActive");
         MenuPopupManager popups = Ui.Add<MenuPopupManager>("PopupManager", canvas)
-            .Set("helpPopup", helpContent.GetComponentInParentPopup())
+            .Set("helpPopup", helpPopup)
             .Set("adsRemovedPopup", adsRemoved);
 
         Ui.Add<MenuScreen>("MenuScreen", canvas)
@@ -102,11 +103,6 @@ public static class Scenes
             .Set("popupManager", popups)
             .Set("gameMod", gameMod)
             .Set("sceneLoader", Ui.Loader(canvas));
-    }
-
-    private static ScaleFadePopup GetComponentInParentPopup(this Component content)
-    {
-        return content.transform.parent.GetComponent<ScaleFadePopup>();
     }
 
     private static void HexGame()
