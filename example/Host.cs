@@ -60,7 +60,7 @@ public class Host
                 Press(words[1], words.Length > 2 ? words[2] : null);
                 break;
             case "tap":
-                HexGrid grid = (HexGrid)Object.FindObjectsOfType(typeof(HexGrid)).FirstOrDefault();
+                HexGrid grid = Board();
                 if (grid == null)
                 {
                     Console.WriteLine("no board in scene " + Engine.sceneName);
@@ -124,7 +124,7 @@ public class Host
         {
             ShowTree(root.transform, text);
         }
-        HexGrid grid = (HexGrid)Object.FindObjectsOfType(typeof(HexGrid)).FirstOrDefault();
+        HexGrid grid = Board();
         if (grid != null)
         {
             // Rows top down as on screen: the grid starts at the bottom row.
@@ -135,6 +135,11 @@ public class Host
             }
         }
         return text.ToString();
+    }
+
+    private static HexGrid Board()
+    {
+        return (HexGrid)Object.FindObjectsOfType(typeof(HexGrid)).FirstOrDefault();
     }
 
     private static void ShowTree(Transform t, StringBuilder text)
