@@ -103,14 +103,15 @@ public class Host
             Console.WriteLine(handler + " is not interactable");
             return;
         }
-        ParameterInfo[] parameters = method.GetParameters();
-        object[] values = parameters.Length == 0 ? null : new[] { Convert.ChangeType(arg, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
-        // A toggle takes its new state before it calls its listener.
+        // A toggle takes its new state (flipped unless one is typed) and hands it to its listener.
         Toggle toggle = Object.FindObjectsOfType(typeof(Toggle)).Cast<Toggle>().FirstOrDefault(t => t.name == handler);
         if (toggle != null)
         {
-            toggle.isOn = values != null && values[0] is bool isOn ? isOn : !toggle.isOn;
+            toggle.isOn = arg == null ? !toggle.isOn : bool.Parse(arg);
+            arg = toggle.isOn.ToString();
         }
+        ParameterInfo[] parameters = method.GetParameters();
+        object[] values = parameters.Length == 0 ? null : new[] { Convert.ChangeType(arg, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
         method.Invoke(target, values);
     }
 

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the game's points and highest number. It opens openDelay seconds after it is asked to,
-/// unless SetNoDelay was called.
+/// Shows the game's points and highest number and plays the game-over sound. It opens openDelay
+/// seconds after it is asked to, unless SetNoDelay was called.
 /// </summary>
 public class GameoverPopup : ScaleFadePopup
 {
@@ -43,6 +43,7 @@ public class GameoverPopup : ScaleFadePopup
 		{
 			yield return new WaitForSeconds(openDelay);
 		}
+		AudioManager.Instance.Gameover();
 		base.StartOpenAnimation();
 	}
 }

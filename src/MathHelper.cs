@@ -9,7 +9,7 @@ public class MathHelper : MonoBehaviour
 
 	public static float EaseCubeOut(float k)
 	{
-		return -((k - 1) * (k - 1) * (k - 1)) + 1;
+		return (k - 1) * (k - 1) * (k - 1) + 1;
 	}
 
 	/// <summary>

@@ -136,6 +136,7 @@ public class BoardTests
             string popup = play.Run("wait 1", "key escape", "wait 0.5", "show");
             Assert.Contains("Text \"Game over\"\nText \"" + score.Points + "\"\nText \"" + score.Number + "\"", popup);
             Assert.DoesNotContain("PausePopup", popup);
+            Assert.Contains("Sound: gameover", popup);
 
             Assert.DoesNotContain("Game over", play.Run("press HexGameScreen.OnRestartClick", "wait 1", "show"));
             Assert.Equal(0, Play.Find<Score>().Points);

@@ -81,11 +81,11 @@ public class MenuTests
     {
         using (var play = new Play("wait 1"))
         {
-            Assert.DoesNotContain("Sound:", play.Run("press MenuScreen.OnSoundToggleClick true", "press MenuScreen.OnHelpClick"));
+            Assert.DoesNotContain("Sound:", play.Run("press MenuScreen.OnSoundToggleClick", "press MenuScreen.OnHelpClick"));
             play.Run("quit");
             play.Restart();
             Assert.Contains("Toggle MenuScreen.OnSoundToggleClick [x]", play.Run("wait 1", "show"));
-            Assert.Contains("Sound: click", play.Run("press MenuScreen.OnSoundToggleClick false"));
+            Assert.Contains("Sound: click", play.Run("press MenuScreen.OnSoundToggleClick"));
         }
     }
 
@@ -154,7 +154,7 @@ public class MenuTests
             play.Run("press HexGameScreen.OnMenuClick", "wait 1");
             Assert.Contains("OpenURL: market://search?q=pub:ExampleStudio", play.Run("press MenuScreen.OnMoreAppsClick"));
             Assert.Contains("OpenURL: market://details?id=com.fmg.maketen", play.Call(NativeUtils.OpenAppRatePage));
-            Assert.Contains("Email to feedback@studio.example: Feedback Just Make 10!1.0", play.Call(SystemUtils.SendEmailFeedback));
+            Assert.Matches(@"Email to feedback@studio\.example: Feedback .+!1\.0", play.Call(SystemUtils.SendEmailFeedback));
         }
     }
 

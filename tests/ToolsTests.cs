@@ -54,6 +54,7 @@ public class ToolsTests
         Assert.Equal(0.875f, MathHelper.EaseOutPower(0.5f, 3));
         Assert.Equal(0.25f, MathHelper.EaseInPower(0.5f, 2));
         Assert.Equal(0.125f, MathHelper.EaseCube(0.5f));
+        Assert.Equal(0.875f, MathHelper.EaseCubeOut(0.5f));
     }
 
     [Fact]

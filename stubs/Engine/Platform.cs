@@ -15,7 +15,7 @@ namespace UnityEngine
         public static string identifier { get; set; } = "com.Company.ProductName";
         public static string version { get; set; } = "1.0";
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static string persistentDataPath { get; private set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "JustMake10");
+        public static string persistentDataPath { get; private set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "MakeTen");
 
         public static event Action quitting;
 
