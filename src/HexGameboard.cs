@@ -618,7 +618,7 @@ public class HexGameboard : MonoBehaviour {
         // line along (0, 1, -1) down over them and FillEmptyGrids spawned the rest at its end.
         CubeIndex direction = new CubeIndex(0, 1, -1);
         CubeIndex back = new CubeIndex(0, -1, 1);
-        List<HexItem> lineStarts = new List<HexItem>();
+        List<CubeIndex> lineStarts = new List<CubeIndex>();
         for (int i = 0; i < this.lastMoveItems.Count; i++) {
             if (this.lastMoveItems[i] == this.lastItem) {
                 continue;
@@ -627,14 +627,14 @@ public class HexGameboard : MonoBehaviour {
             while (this.hexGridCreator.IsInBound(start + back)) {
                 start += back;
             }
-            if (!lineStarts.Contains(this.GetItem(start))) {
-                lineStarts.Add(this.GetItem(start));
+            if (!lineStarts.Contains(start)) {
+                lineStarts.Add(start);
             }
         }
 
         for (int i = 0; i < lineStarts.Count; i++) {
             List<HexItem> line = new List<HexItem>();
-            for (CubeIndex index = lineStarts[i].cIndex; this.hexGridCreator.IsInBound(index); index += direction) {
+            for (CubeIndex index = lineStarts[i]; this.hexGridCreator.IsInBound(index); index += direction) {
                 line.Add(this.GetItem(index));
             }
             List<HexItem> holes = line.FindAll(item => item != this.lastItem && this.lastMoveItems.Contains(item));
