@@ -104,7 +104,7 @@ public class Host
             return;
         }
         // A toggle takes its new state (flipped unless one is typed) and hands it to its listener.
-        Toggle toggle = Object.FindObjectsOfType(typeof(Toggle)).Cast<Toggle>().FirstOrDefault(t => t.name == handler);
+        Toggle toggle = controls.OfType<Toggle>().FirstOrDefault();
         if (toggle != null)
         {
             toggle.isOn = arg == null ? !toggle.isOn : bool.Parse(arg);
