@@ -30,8 +30,8 @@ public class AnalyticsManager
 	}
 
 	/// <summary>
-	/// Unlike Log, this and both gameover methods call Analytics directly, so they send even when
-	/// DISABLE_ANALYTICS is set.
+	/// This and both gameover methods send through Log, so nothing is sent when DISABLE_ANALYTICS
+	/// is set.
 	/// </summary>
 	public static void GameStarted(bool hexagonMode, bool timeMod)
 	{
@@ -42,7 +42,7 @@ public class AnalyticsManager
 		dictionary["time"] = value2;
 		// A hex board in timed mode gives "hex-on".
 		dictionary["modeCombined"] = value + "-" + value2;
-		Analytics.CustomEvent("GameStart", dictionary);
+		Log("GameStart", dictionary);
 	}
 
 	public static void Gameover(int levelId, float time)
@@ -56,7 +56,7 @@ public class AnalyticsManager
 		// The level is sent as a string, e.g. 7 becomes "level7".
 		gameOverDict["score_number"] = "level" + levelId;
 		gameOverDict["time"] = time;
-		Analytics.CustomEvent("Gameover", gameOverDict);
+		Log("Gameover", gameOverDict);
 	}
 
 	public static void HexGameover(int levelId, float time)
@@ -69,7 +69,7 @@ public class AnalyticsManager
 		}
 		gameOverDict["score_number"] = "level" + levelId;
 		gameOverDict["time"] = time;
-		Analytics.CustomEvent("HexGameover", gameOverDict);
+		Log("HexGameover", gameOverDict);
 	}
 
 	public static void FsShow()

@@ -33,7 +33,7 @@ public class ButtonAnimation : MonoBehaviour {
             StopCoroutine(animCoroutine);
         }
         
-        animCoroutine = StartCoroutine(ClickAnimationCoroutine(0.2f));
+        animCoroutine = StartCoroutine(ClickAnimationCoroutine(duration));
     }
 
     IEnumerator ClickAnimationCoroutine (float duration) {

@@ -21,8 +21,8 @@ public class HexGrid : MonoBehaviour {
     }
 
     /// <summary>
-    /// Counts of 19 and 37 are the cell totals for radius 2 and 3 (3r² + 3r + 1). Any other radius
-    /// keeps the earlier count.
+    /// Counts of 19 and 37 are the cell totals for radius 2 and 3 (3r² + 3r + 1); any other radius
+    /// takes the same formula.
     /// </summary>
     public HexItem[] Create()
     {
@@ -33,6 +33,10 @@ public class HexGrid : MonoBehaviour {
         else if (radius == 3)
         {
             count = 37;
+        }
+        else
+        {
+            count = 3 * radius * radius + 3 * radius + 1;
         }
 
         this.CreateGrid();

@@ -36,14 +36,14 @@ public class SceneLoader : MonoBehaviour
 	public void LoadScene (AppScene scene)
 	{
 		IsAnimating = true;
-		loadingAnimation.FadeIn ();
 		// The scene switch and the lastScene/currentScene update wait until the cover animation
-		// has finished.
+		// has finished; the handler is attached first, as the base animation finishes at once.
 		loadingAnimation.FadiInFinished += () => {
 			SceneManager.LoadScene (scene.sceneName);
 			lastScene = currentScene;
 			currentScene = scene;
 		};
+		loadingAnimation.FadeIn ();
 	}
 
 	/// <summary>

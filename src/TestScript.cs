@@ -19,6 +19,11 @@ public class TestScript : MonoBehaviour
 		TestTimer.Start();
 		Debug.Log(System.Threading.Thread.CurrentThread.ManagedThreadId + "");
 	}
+
+	void OnDestroy ()
+	{
+		TestTimer.Stop();
+	}
 	
 	void Update ()
 	{

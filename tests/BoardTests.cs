@@ -47,6 +47,12 @@ public class BoardTests
             Assert.DoesNotContain("Exception", created);
             Assert.Equal(37, Play.Cells.Length);
             Assert.DoesNotContain(-1, Play.Numbers());
+
+            // Another radius keeps 3r² + 3r + 1 of the cells it is given: 7 for radius 1.
+            HexGrid small = new GameObject("Small").AddComponent<HexGrid>();
+            small.radius = 1;
+            small.unsortedGrid = Play.Cells.Take(10).ToArray();
+            Assert.Equal(7, small.Create().Length);
         }
     }
 

@@ -103,6 +103,12 @@ public class MenuTests
             Assert.Contains("modeCombined=hex-off", play.Run("press MenuScreen.OnPlayClick"));
             Assert.Contains("scene: hexgame", play.Run("wait 0.5", "show"));
         }
+        using (var play = new Play("wait 0.6"))
+        {
+            // The start scene's loader has the base animation, which finishes at once.
+            Play.Find<SceneLoader>().LoadScene(SceneLoader.menu);
+            Assert.Contains("scene: menu", play.Run("wait 0.05", "show"));
+        }
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: scenes, messages (Awake, OnEnable, Start, Update, OnDisable),
+// Stand-in for the Unity player loop: scenes, messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy),
 // coroutines, the frame clock and key input. The host (example/) registers scenes and steps frames.
 using System;
 using System.Collections;
@@ -232,7 +232,7 @@ namespace UnityEngine
                     Sleep(b);
                     StopCoroutines(b);
                 }
-                c.destroyed = true;
+                End(c);
                 c.gameObject.Components.Remove(c);
             }
             else
@@ -244,9 +244,16 @@ namespace UnityEngine
         private static void MarkDestroyed(GameObject go)
         {
             go.destroyed = true;
-            foreach (Component c in go.Components) c.destroyed = true;
+            foreach (Component c in go.Components.ToArray()) End(c);
             Transform t = go.transform;
             for (int i = 0; i < t.childCount; i++) MarkDestroyed(t.GetChild(i).gameObject);
+        }
+
+        // OnDestroy goes to a behaviour that had its Awake.
+        private static void End(Component c)
+        {
+            if (c is Behaviour b && b.awoken && !b.destroyed) Send(b, "OnDestroy");
+            c.destroyed = true;
         }
 
         internal static void DontDestroyOnLoad(Object target)
