@@ -252,7 +252,7 @@ namespace UnityEngine
         // OnDestroy goes to a behaviour that had its Awake.
         private static void End(Component c)
         {
-            if (c is Behaviour b && b.awoken && !b.destroyed) Send(b, "OnDestroy");
+            if (c is Behaviour b && b.awoken) Send(b, "OnDestroy");
             c.destroyed = true;
         }
 
