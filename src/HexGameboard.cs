@@ -110,22 +110,22 @@ public class HexGameboard : MonoBehaviour {
     /// Walks the board in the same row order as HexGrid.CreateGrid. For every empty cell it pulls
     /// the tiles above it down along the (0, 1, -1) direction, then starts the fall animations.
     /// </summary>
-    private void CheckGrivity() {
+    private void CheckGravity() {
         bool topToBottom = true;
         bool bottomToUp = true;
 
         int max = this.hexRadius;
 
         int xMax = 0;
-        int xMix = -max;
+        int xMin = -max;
 
         // Always true, so only this pass runs and topToBottom is never read.
         if(bottomToUp) {
             xMax = -max;
-            xMix = 0;
+            xMin = 0;
             for(int i=max; i>=-max; i--) {
-                if(xMix <= max) {
-                    for (int j = xMix; j >= -max; j--) {
+                if(xMin <= max) {
+                    for (int j = xMin; j >= -max; j--) {
                         int k = -i - j;
                         // The first half of the rows builds its index as (j, k, i), the second
                         // half as (k, j, i), matching the two branches in HexGrid.CreateGrid.
@@ -146,9 +146,9 @@ public class HexGameboard : MonoBehaviour {
                     }
                 }
 
-                xMix++;
+                xMin++;
 
-                if(xMix > max) {
+                if(xMin > max) {
                     xMax++;
                 }
             } 
@@ -195,7 +195,7 @@ public class HexGameboard : MonoBehaviour {
                     droppedItemIndex += direction;
                     toShiftItemIndex += direction;
                 }
-                // One shift per hole is enough, because the outer loop in CheckGrivity visits
+                // One shift per hole is enough, because the outer loop in CheckGravity visits
                 // every remaining empty cell.
                 break;
             }
@@ -203,7 +203,7 @@ public class HexGameboard : MonoBehaviour {
         }
     }
 
-    private void CheckGrivityOLD()
+    private void CheckGravityOLD()
     {
         for(int y=0; y< this.yGrid; y++)
         {
@@ -352,15 +352,15 @@ public class HexGameboard : MonoBehaviour {
         {
             this.DeleteSquarePowerActive = false;
             this.canRevertMove = false;
-            StartCoroutine(SquareRemoveProccessCoroutine(item));
+            StartCoroutine(SquareRemoveProcessCoroutine(item));
         }
         else if (item.connected != null)
         {
-            StartCoroutine(GridCollectProccessCoroutine(item));
+            StartCoroutine(GridCollectProcessCoroutine(item));
         }
     }
 
-    IEnumerator SquareRemoveProccessCoroutine(HexItem item)
+    IEnumerator SquareRemoveProcessCoroutine(HexItem item)
     {
         touchBlock = true;
         item.DestroyBlockAnimated();
@@ -377,14 +377,14 @@ public class HexGameboard : MonoBehaviour {
     /// SaveStep and the score update must read block.Number before CollectConnectedItems raises it
     /// and clears the other blocks.
     /// </summary>
-    IEnumerator GridCollectProccessCoroutine(HexItem item)
+    IEnumerator GridCollectProcessCoroutine(HexItem item)
     {
         timerController.IsAnimating(true);
         touchBlock = true;
 
         SaveStep(item);
 
-        score.UpdateScroe(item.block.Number + 1, item.connected.Count);
+        score.UpdateScore(item.block.Number + 1, item.connected.Count);
 
         AudioManager.Instance.Number(item.block.Number + 1);
 
@@ -405,7 +405,7 @@ public class HexGameboard : MonoBehaviour {
     /// </summary>
     IEnumerator GameboardPrepareCoroutine()
     {
-        CheckGrivity();
+        CheckGravity();
         yield return new WaitForSeconds(0.15f);
         FillEmptyGrids();
         yield return new WaitForSeconds(0.1f);
@@ -426,7 +426,7 @@ public class HexGameboard : MonoBehaviour {
             if (!inspectedItems.Contains(grid[i]))
             {
                 List<HexItem> connectedItems = new List<HexItem>();
-                RecursiveCheckHexagonNeigbours(grid[i], inspectedItems, connectedItems);
+                RecursiveCheckHexagonNeighbours(grid[i], inspectedItems, connectedItems);
 
                 if (connectedItems.Count > 1)
                 {
@@ -465,7 +465,7 @@ public class HexGameboard : MonoBehaviour {
                 if (!inspectedItems.Contains(this.GetGrid(j, i)))
                 {
                     List<HexItem> connectedItems = new List<HexItem>();
-                    this.RecursiveCheckNeigbours(j, i, inspectedItems, connectedItems);
+                    this.RecursiveCheckNeighbours(j, i, inspectedItems, connectedItems);
                     if (connectedItems.Count > 1) {
                         repeat++;
 
@@ -504,7 +504,7 @@ public class HexGameboard : MonoBehaviour {
         a();
     }
 
-    private void RecursiveCheckHexagonNeigbours(HexItem item, List<HexItem> inspectedItems, List<HexItem> connectedIds)
+    private void RecursiveCheckHexagonNeighbours(HexItem item, List<HexItem> inspectedItems, List<HexItem> connectedIds)
     {
         inspectedItems.Add(item);
         connectedIds.Add(item);
@@ -517,7 +517,7 @@ public class HexGameboard : MonoBehaviour {
             // FillEmptyGrids, so no cell is empty.
             if(item.block.Number == itemNeighbours[i].block.Number && !inspectedItems.Contains(itemNeighbours[i]))
             {
-                RecursiveCheckHexagonNeigbours(itemNeighbours[i], inspectedItems, connectedIds);
+                RecursiveCheckHexagonNeighbours(itemNeighbours[i], inspectedItems, connectedIds);
             }
         }
     }
@@ -525,11 +525,11 @@ public class HexGameboard : MonoBehaviour {
     private List<HexItem> GetItemNeighbours(HexItem item)
     {
         List<HexItem> result = new List<HexItem>();
-        List<CubeIndex> neigbours = this.hexGridCreator.GetNeighbours(item.cIndex);
+        List<CubeIndex> neighbours = this.hexGridCreator.GetNeighbours(item.cIndex);
 
-        for(int i=0; i< neigbours.Count; i++)
+        for(int i=0; i< neighbours.Count; i++)
         {
-            result.Add(this.hexGridCreator.GetItem(neigbours[i]));
+            result.Add(this.hexGridCreator.GetItem(neighbours[i]));
         }
 
         return result;
@@ -540,31 +540,31 @@ public class HexGameboard : MonoBehaviour {
         return this.hexGridCreator.GetItem(index);
     }
 
-    private void RecursiveCheckNeigbours(int i, int j, List<HexItem> inspectedItems, List<HexItem> connectedIds)
+    private void RecursiveCheckNeighbours(int i, int j, List<HexItem> inspectedItems, List<HexItem> connectedIds)
     {
         inspectedItems.Add(this.GetGrid(i, j));
         connectedIds.Add(this.GetGrid(i, j));
 
-        this.ConnectSingleGridWithNeibours(i, j);
+        this.ConnectSingleGridWithNeighbours(i, j);
 
         if (i > 0 && this.GetGrid(i, j).block.Number == this.GetGrid(i - 1, j).block.Number && !(inspectedItems.Contains(this.GetGrid(i - 1, j)))) {
-            this.RecursiveCheckNeigbours(i - 1, j, inspectedItems, connectedIds);
+            this.RecursiveCheckNeighbours(i - 1, j, inspectedItems, connectedIds);
         }
 
         if (i < xGrid - 1 && this.GetGrid(i, j).block.Number == this.GetGrid(i + 1, j).block.Number && !(inspectedItems.Contains(this.GetGrid(i + 1, j)))) {
-            this.RecursiveCheckNeigbours(i + 1, j, inspectedItems, connectedIds);
+            this.RecursiveCheckNeighbours(i + 1, j, inspectedItems, connectedIds);
         }
 
         if (j > 0 && this.GetGrid(i, j).block.Number == this.GetGrid(i, j - 1).block.Number && !(inspectedItems.Contains(this.GetGrid(i, j - 1)))) {
-            this.RecursiveCheckNeigbours(i, j - 1, inspectedItems, connectedIds);
+            this.RecursiveCheckNeighbours(i, j - 1, inspectedItems, connectedIds);
         }
 
         if (j < yGrid - 1 && this.GetGrid(i, j).block.Number == this.GetGrid(i, j + 1).block.Number && !(inspectedItems.Contains(this.GetGrid(i, j + 1)))) {
-            this.RecursiveCheckNeigbours(i, j + 1, inspectedItems, connectedIds);
+            this.RecursiveCheckNeighbours(i, j + 1, inspectedItems, connectedIds);
         }
     }
 
-    private void ConnectSingleGridWithNeibours(int i, int j)
+    private void ConnectSingleGridWithNeighbours(int i, int j)
     {
         if (i > 0 && this.GetGrid(i, j).block.Number == this.GetGrid(i - 1, j).block.Number) {
             this.GetGrid(i, j).block.QueueConnectBottom();
@@ -614,7 +614,7 @@ public class HexGameboard : MonoBehaviour {
         yield return null;
         this.touchBlock = true;
 
-        // The merge emptied the group's cells but the tapped one; CheckGrivity then pulled each
+        // The merge emptied the group's cells but the tapped one; CheckGravity then pulled each
         // line along (0, 1, -1) down over them and FillEmptyGrids spawned the rest at its end.
         CubeIndex direction = new CubeIndex(0, 1, -1);
         CubeIndex back = new CubeIndex(0, -1, 1);

@@ -54,14 +54,14 @@ public class HexGrid : MonoBehaviour {
     private void CreateGrid()
     {
         int xMax = -this.radius;
-        int xMix = 0;
+        int xMin = 0;
         this.index = 0;
 
         for (int i = this.radius; i >= -this.radius; i--)
         {
-            if (xMix <= this.radius)
+            if (xMin <= this.radius)
             {
-                for (int j = xMix; j >= -this.radius; j--)
+                for (int j = xMin; j >= -this.radius; j--)
                 {
                     int k = -i - j;
 
@@ -98,9 +98,9 @@ public class HexGrid : MonoBehaviour {
                 }
             }
 
-            xMix++;
+            xMin++;
 
-            if (xMix > radius)
+            if (xMin > radius)
             {
                 xMax++;
             }

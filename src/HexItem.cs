@@ -28,7 +28,7 @@ public class HexItem : MonoBehaviour, IPointerClickHandler
         {
             if(this.connected[i] != this)
             {
-                // Those cells are left empty here, which CheckGrivity and FillEmptyGrids rely on.
+                // Those cells are left empty here, which CheckGravity and FillEmptyGrids rely on.
                 this.connected[i].SendBlockToMaster(this.GetComponent<RectTransform>().anchoredPosition);
             }
         }
@@ -70,7 +70,7 @@ public class HexItem : MonoBehaviour, IPointerClickHandler
 
         this.block = sq;
         this.block.DebugSetIndex(this.cIndex);
-        // The flag tells CheckGrivity to start the move once every transfer has been made.
+        // The flag tells CheckGravity to start the move once every transfer has been made.
         this.NeedGravityApply = true;
     }
 

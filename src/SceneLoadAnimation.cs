@@ -7,7 +7,7 @@ using System;
 /// </summary>
 public class SceneLoadAnimation : MonoBehaviour 
 {
-	public Action FadiInFinished;
+	public Action FadeInFinished;
 	public Action FadeOutFinished;
 
 	public bool playCloseAnimationOnStart = true;
@@ -32,8 +32,8 @@ public class SceneLoadAnimation : MonoBehaviour
 
 	protected void OnFadeInFinished()
 	{
-		if(FadiInFinished != null) {
-			FadiInFinished();
+		if(FadeInFinished != null) {
+			FadeInFinished();
 		}
 	}
 	

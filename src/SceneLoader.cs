@@ -38,7 +38,7 @@ public class SceneLoader : MonoBehaviour
 		IsAnimating = true;
 		// The scene switch and the lastScene/currentScene update wait until the cover animation
 		// has finished; the handler is attached first, as the base animation finishes at once.
-		loadingAnimation.FadiInFinished += () => {
+		loadingAnimation.FadeInFinished += () => {
 			SceneManager.LoadScene (scene.sceneName);
 			lastScene = currentScene;
 			currentScene = scene;
@@ -49,7 +49,7 @@ public class SceneLoader : MonoBehaviour
 	/// <summary>
 	/// Skips the animation and leaves IsAnimating unchanged.
 	/// </summary>
-	public void LoadSceneImmedietly (AppScene scene)
+	public void LoadSceneImmediately (AppScene scene)
 	{
 		SceneManager.LoadScene (scene.sceneName);
 		lastScene = currentScene;

@@ -28,7 +28,7 @@ public class Score : MonoBehaviour
 	/// Number keeps the highest value seen. Points grow by number times connections, e.g. a 5 over
 	/// 3 connections adds 15.
 	/// </summary>
-	public void UpdateScroe(int number, int connections)
+	public void UpdateScore(int number, int connections)
 	{
 		if (number > Number)
 		{

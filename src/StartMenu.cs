@@ -15,7 +15,7 @@ public class StartMenu : MonoBehaviour
 	{
 		// Waits 0.7 s, then switches to the menu scene without the cover animation.
 		yield return new WaitForSeconds (0.7f);
-		sceneLoader.LoadSceneImmedietly (SceneLoader.menu);
+		sceneLoader.LoadSceneImmediately (SceneLoader.menu);
 	}
 	
 	// Update is called once per frame

@@ -198,9 +198,9 @@ public class BoardTests
         using (var play = Play.HexGame())
         {
             Score score = Play.Find<Score>();
-            score.UpdateScroe(10, 2);
+            score.UpdateScore(10, 2);
             Assert.Contains("You made 10!", play.Run("wait 0.5", "show"));
-            score.UpdateScroe(10, 2);
+            score.UpdateScore(10, 2);
             Assert.DoesNotContain("You made 10!", play.Run("key escape", "wait 0.5", "show"));
         }
     }
