@@ -36,12 +36,12 @@ public class AnalyticsManager
 	public static void GameStarted(bool hexagonMode, bool timeMod)
 	{
 		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		string value = ((!hexagonMode) ? "square" : "hex");
-		string value2 = ((!timeMod) ? "off" : "on");
-		dictionary["grid"] = value;
-		dictionary["time"] = value2;
+		string grid = hexagonMode ? "hex" : "square";
+		string time = timeMod ? "on" : "off";
+		dictionary["grid"] = grid;
+		dictionary["time"] = time;
 		// A hex board in timed mode gives "hex-on".
-		dictionary["modeCombined"] = value + "-" + value2;
+		dictionary["modeCombined"] = grid + "-" + time;
 		Log("GameStart", dictionary);
 	}
 
@@ -50,12 +50,12 @@ public class AnalyticsManager
 		if (gameOverDict == null)
 		{
 			gameOverDict = new Dictionary<string, object>();
-			gameOverDict.Add("score_number", null);
-			gameOverDict.Add("time", null);
+			gameOverDict.Add(scoreKey, null);
+			gameOverDict.Add(timeKey, null);
 		}
 		// The level is sent as a string, e.g. 7 becomes "level7".
-		gameOverDict["score_number"] = "level" + levelId;
-		gameOverDict["time"] = time;
+		gameOverDict[scoreKey] = "level" + levelId;
+		gameOverDict[timeKey] = time;
 		Log("Gameover", gameOverDict);
 	}
 
@@ -64,11 +64,11 @@ public class AnalyticsManager
 		if (gameOverDict == null)
 		{
 			gameOverDict = new Dictionary<string, object>();
-			gameOverDict.Add("score_number", null);
-			gameOverDict.Add("time", null);
+			gameOverDict.Add(scoreKey, null);
+			gameOverDict.Add(timeKey, null);
 		}
-		gameOverDict["score_number"] = "level" + levelId;
-		gameOverDict["time"] = time;
+		gameOverDict[scoreKey] = "level" + levelId;
+		gameOverDict[timeKey] = time;
 		Log("HexGameover", gameOverDict);
 	}
 

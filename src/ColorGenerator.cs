@@ -24,17 +24,16 @@ public class ColorGenerator : MonoBehaviour {
         // to 79.
         float hStep = Random.Range(80, 100);
         float hStart = Random.Range(35, 80);
-        // alpha is passed to HsvToRgb as saturation, not as transparency.
-        float alpha = Random.Range(0.7f, 1f);
+        float saturation = Random.Range(0.7f, 1f);
         float val = Random.Range(0.8f, 1f);
 
 
-        Debug.Log("FromParams(" + hStep + ", " + hStart + "," + alpha + ");" );
+        Debug.Log("FromParams(" + hStep + ", " + hStart + "," + saturation + ");" );
 
         var order = new List<int>() { 0, 1, 2, 3};
         for (var i = 0; i < order.Count; i++) {
             // Hues past 360 are wrapped by HsvToRgb. For example, 79 + 99 * 3 = 376 becomes 16.
-            squareColors.Add (HsvToRgb(hStart + hStep * order[i], alpha, val));
+            squareColors.Add (HsvToRgb(hStart + hStep * order[i], saturation, val));
         }
 
     }

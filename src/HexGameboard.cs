@@ -165,14 +165,9 @@ public class HexGameboard : MonoBehaviour {
 
     /// <summary>
     /// Finds the first non-empty cell past the hole along the direction. It then shifts that cell
-    /// and every cell after it back by the same gap, which keeps their order. The locals i, j and k
-    /// are unused.
+    /// and every cell after it back by the same gap, which keeps their order.
     /// </summary>
     private void GravityDropAlongYAxis(CubeIndex index) {
-        int i = index.k;
-        int k = index.i;
-        int j = index.j;
-
         CubeIndex direction = new CubeIndex(0, 1, -1);
         CubeIndex nextItemIndex = index + direction;
 
@@ -184,7 +179,6 @@ public class HexGameboard : MonoBehaviour {
                 CubeIndex toShiftItemIndex = nextItemIndex;
                 // Only cells from the first filled one up to the board edge are moved, which is
                 // max - l of them, counting the hole as well.
-                int toShiftDistance = max - l;
                 for(int m=0; m< max - l; m++) {
                     HexItem toShiftItem = this.GetItem(toShiftItemIndex);
                     if(toShiftItem.block != null) {
@@ -690,7 +684,7 @@ public class HexGameboard : MonoBehaviour {
         int i = 0;
         int j = 0;
 
-        i = (xGrid - 1) - (int)Mathf.Floor((float)index / (float)yGrid);
+        i = (xGrid - 1) - (int)Mathf.Floor((float)index / yGrid);
         j = index % (yGrid);
 
         return new MatrixIndex(i, j);

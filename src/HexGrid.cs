@@ -68,7 +68,7 @@ public class HexGrid : MonoBehaviour {
                     float x = 0;
                     float y = 0;
 
-                    int dup = (int)(i / 2);
+                    int dup = i / 2;
                     int shift = i % 2 == 0 ? 0 : 1;
                     // Odd rows add half a step, so rows alternate in offset. Example: i = 3 gives
                     // 1 * 70 + 3 * 70 + 35 = 315.
@@ -88,7 +88,7 @@ public class HexGrid : MonoBehaviour {
                     float x = 0;
                     float y = 0;
 
-                    int dup =  (int)(i / 2);
+                    int dup = i / 2;
                     int shift = i % 2 == 0 ? 0 : 1;
                     y = dup * HexGrid.hexRadius + i * HexGrid.hexRadius - shift * HexGrid.hexRadius * 0.5f;
                     x = j * this.hexHeight + -1 * k * this.hexHeight;

@@ -88,10 +88,10 @@ public class HexItem : MonoBehaviour, IPointerClickHandler
         this.SpawnSquare(number);
     }
 
-    public void SpawnSquare(int color)
+    public void SpawnSquare(int number)
     {
         this.block = HexContainer.Instance.GetEntity(this.squareRoot.transform);
-        this.block.Init(color);
+        this.block.Init(number);
         this.block.GetComponent<RectTransform>().anchoredPosition = this.GetComponent<RectTransform>().anchoredPosition;
         this.block.DebugSetIndex(cIndex);
     }

@@ -29,10 +29,10 @@ public class Hexagon : MonoBehaviour {
         this.anim = this.GetComponent<HexAnimation>();
     }
 
-    public void Init(int p)
+    public void Init(int number)
     {
         this.pointsText.text = string.Empty;
-        this.Number = p;
+        this.Number = number;
         this.UpdateView(false);
         this.anim.Appear();
     }
@@ -63,7 +63,7 @@ public class Hexagon : MonoBehaviour {
         else {
             this.pointsText.color = ColorTheme.Instance.textTenPlus;
         }
-        this.pointsText.text = (this.Number).ToString();
+        this.pointsText.text = this.Number.ToString();
     }
 
    /// <summary>

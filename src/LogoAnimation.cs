@@ -35,7 +35,7 @@ public class LogoAnimation : MonoBehaviour
 		}
 		// Starting from the current hex scale lets an interrupted transition continue. A zero
 		// duration still takes one frame.
-		transitCoroutine = StartCoroutine(ToHexagonCoroutine(hexagonRt.localScale.x, 1f, (!animated) ? 0f : duration));
+		transitCoroutine = StartCoroutine(ToHexagonCoroutine(hexagonRt.localScale.x, 1f, animated ? duration : 0f));
 	}
 
 	public void TransitToCircle(bool animated = true)
@@ -44,7 +44,7 @@ public class LogoAnimation : MonoBehaviour
 		{
 			StopCoroutine(transitCoroutine);
 		}
-		transitCoroutine = StartCoroutine(ToCircleCoroutine(hexagonRt.localScale.x, minHexScale, (!animated) ? 0f : duration));
+		transitCoroutine = StartCoroutine(ToCircleCoroutine(hexagonRt.localScale.x, minHexScale, animated ? duration : 0f));
 	}
 
 	public void Pulse()
@@ -96,8 +96,8 @@ public class LogoAnimation : MonoBehaviour
 			k = currentTime / animDuration;
 			// A supplied curve gives the scale directly and ignores from and to. Z always stays at
 			// 1.
-			float num = ((curve != null) ? curve.Evaluate(k) : Mathf.Lerp(from, to, k));
-			rt.localScale = new Vector3(num, num, 1f);
+			float scale = (curve != null) ? curve.Evaluate(k) : Mathf.Lerp(from, to, k);
+			rt.localScale = new Vector3(scale, scale, 1f);
 			yield return null;
 		}
 	}

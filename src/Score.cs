@@ -21,7 +21,7 @@ public class Score : MonoBehaviour
 
 	private void Awake()
 	{
-		numHighScore.text = ((!GameMod.HexagonMode) ? GeneralSettings.HighScoreNumber.ToString() : GeneralSettings.HexHighScoreNumber.ToString());
+		numHighScore.text = GameMod.HexagonMode ? GeneralSettings.HexHighScoreNumber.ToString() : GeneralSettings.HighScoreNumber.ToString();
 	}
 
 	/// <summary>
@@ -36,11 +36,10 @@ public class Score : MonoBehaviour
 		}
 		Points += number * connections;
 		pointsScore.text = Points.ToString();
-		int num = ((!GameMod.HexagonMode) ? GeneralSettings.HighScoreNumber : GeneralSettings.HexHighScoreNumber);
-		bool num2 = num < 10;
+		int highScoreNumber = GameMod.HexagonMode ? GeneralSettings.HexHighScoreNumber : GeneralSettings.HighScoreNumber;
 		// CompleteTen fires at most once per Score instance, and only while the current mode's
 		// stored high number is below 10.
-		if (!completeActionHandled && Number == 10 && num2)
+		if (!completeActionHandled && Number == 10 && highScoreNumber < 10)
 		{
 			completeActionHandled = true;
 			if (this.CompleteTen != null)

@@ -64,11 +64,11 @@ public class ScoreAnimation : MonoBehaviour
 		yield return null;
 	}
 
-	protected IEnumerator FadeCoroutine(float from, float to, float animDuration, float d, CanvasGroup canvas)
+	protected IEnumerator FadeCoroutine(float from, float to, float animDuration, float delay, CanvasGroup canvas)
 	{
-		if (d > 0f)
+		if (delay > 0f)
 		{
-			yield return new WaitForSeconds(d);
+			yield return new WaitForSeconds(delay);
 		}
 		float k = 0f;
 		float currentTime = 0f;
@@ -84,11 +84,11 @@ public class ScoreAnimation : MonoBehaviour
 		canvas.alpha = to;
 	}
 
-	protected IEnumerator MoveCoroutine(RectTransform rt, Vector2 from, Vector2 to, float animDuration, float d = 0f)
+	protected IEnumerator MoveCoroutine(RectTransform rt, Vector2 from, Vector2 to, float animDuration, float delay = 0f)
 	{
-		if (d > 0f)
+		if (delay > 0f)
 		{
-			yield return new WaitForSeconds(d);
+			yield return new WaitForSeconds(delay);
 		}
 		float k = 0f;
 		float currentTime = 0f;

@@ -75,10 +75,10 @@ public class TimerController : MonoBehaviour
 
 	private void UpdateView()
 	{
-		float num = Mathf.Clamp01(currentTime / TIME_FOR_MOVE);
-		timeImage.fillAmount = num;
+		float timeLeft = Mathf.Clamp01(currentTime / TIME_FOR_MOVE);
+		timeImage.fillAmount = timeLeft;
 		// At half time left the colour is 0.75 of the way to `to`, so it shifts faster near the
 		// end.
-		timeImage.color = Color.Lerp(from, to, 1f - num * num);
+		timeImage.color = Color.Lerp(from, to, 1f - timeLeft * timeLeft);
 	}
 }
