@@ -385,7 +385,7 @@ public class HexGameboard : MonoBehaviour {
 
         item.CollectConnectedItems();
 
-        yield return new WaitForSeconds(0.15f);
+        yield return new WaitForSeconds(BoardConfig.collect);
         yield return StartCoroutine(GameboardPrepareCoroutine());
 
         touchBlock = false;
@@ -400,9 +400,9 @@ public class HexGameboard : MonoBehaviour {
     IEnumerator GameboardPrepareCoroutine()
     {
         CheckGravity();
-        yield return new WaitForSeconds(0.15f);
+        yield return new WaitForSeconds(BoardConfig.gravityDrop);
         FillEmptyGrids();
-        yield return new WaitForSeconds(0.1f);
+        yield return new WaitForSeconds(BoardConfig.appear_DEF_ANIM);
         ConnectColors();
     }
 

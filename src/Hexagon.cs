@@ -133,12 +133,12 @@ public class Hexagon : MonoBehaviour {
 
     public void ApplyGravity(Vector2 to)
     {
-        StartCoroutine(this.GravityCoroutine(this.GetComponent<RectTransform>().anchoredPosition, to, 0.15f));
+        StartCoroutine(this.GravityCoroutine(this.GetComponent<RectTransform>().anchoredPosition, to, BoardConfig.gravityDrop));
     }
 
     public void MoveToMaster(Vector2 to, bool recycle = true)
     {
-        StartCoroutine(this.MoveToMasterCoroutine(this.GetComponent<RectTransform>().anchoredPosition, to, 0.15f, recycle));
+        StartCoroutine(this.MoveToMasterCoroutine(this.GetComponent<RectTransform>().anchoredPosition, to, BoardConfig.collect, recycle));
     }
 
     private IEnumerator MoveToMasterCoroutine(Vector2 from, Vector2 to, float duration, bool recycle)
