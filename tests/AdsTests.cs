@@ -4,7 +4,7 @@ using AppodealAds.Unity.Api;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1, 12 and 21: the fullscreen ad's rules and AppodealNetwork's calls.</summary>
+/// <summary>The fullscreen ad's rules and AppodealNetwork's calls.</summary>
 public class AdsTests
 {
     [Fact]

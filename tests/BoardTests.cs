@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10 to 17: the hex board, merging, undo, the power, game over, timed mode and popups.</summary>
+/// <summary>The hex board, merging, undo, the power, game over, timed mode and popups.</summary>
 public class BoardTests
 {
     // A group's member that no other member precedes along its line keeps the merged block.

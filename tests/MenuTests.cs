@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Jobs 1 to 9: start-up, the menu's buttons, sound and the store.</summary>
+/// <summary>Start-up, the menu's buttons, sound and the store.</summary>
 public class MenuTests
 {
     private static void SavePrefs(params (string key, int value)[] prefs)

@@ -14,7 +14,7 @@ public class SavedGame
     public string name;
 }
 
-/// <summary>Jobs 18 to 20 and 22: the save slot, palettes and easing, the debug scripts, screen pieces.</summary>
+/// <summary>The save slot, palettes and easing, the debug scripts, screen pieces.</summary>
 public class ToolsTests
 {
     [Fact]
